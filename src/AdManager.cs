@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
 
-/// <summary>
-/// This is not a MonoBehaviour, so Unity never calls this Awake on its own.
-/// </summary>
-public class AdManager
+public class AdManager : MonoBehaviour
 {
     void Awake(){
         Advertisement.Initialize("YOUR_GAME_ID", false);

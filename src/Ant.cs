@@ -15,11 +15,10 @@ public class Ant : MonoBehaviour
     public GameController gameController;
     int i = 0;
     /// <summary>
-    /// Sized to the 23 lines filled in Awake plus two spare; DialogueManager walks the full array
-    /// length, so the two unfilled slots are still stepped through as null entries.
+    /// Sized exactly to the 23 lines filled in Awake; DialogueManager walks the full array length.
     /// </summary>
-    string[] character = new string[25];
-    string[] dialogues = new string[25];
+    string[] character = new string[23];
+    string[] dialogues = new string[23];
 
     void Awake(){
         // i is the write cursor and is post-incremented on each dialogue line, so each speaker
