@@ -44,10 +44,10 @@ namespace UnityEngine
                         Input.horizontal = 0;
                         break;
                     case "click":
-                        Button button = Find(rest)?.GetComponent<Button>();
+                        Button button = GameObject.Find(rest)?.GetComponent<Button>();
                         if (button == null) Engine.Out.WriteLine($"No active button '{rest}'.");
                         else if (!button.interactable) Engine.Out.WriteLine($"'{rest}' is not interactable.");
-                        else button.onClick.Invoke();
+                        else { button.onClick.Invoke(); Engine.Frame(); }
                         break;
                     case "type":
                         string[] field = rest.Split(' ', 2);
@@ -58,11 +58,13 @@ namespace UnityEngine
                     case "touch":
                         GameObject target = Find(args[0]);
                         GameObject other = args.Length > 1 ? Find(args[1]) : Engine.objects.Find(o => o.CompareTag("Player") && o.activeInHierarchy);
-                        if (target != null && other != null) Engine.Touch(target, other);
+                        if (target != null && other != null) { Engine.Touch(target, other); Engine.Frame(); }
                         break;
                     case "send":
                         GameObject receiver = Find(args[0]);
-                        if (receiver != null && !Engine.SendEvent(receiver, args[1])) Engine.Out.WriteLine($"'{args[0]}' has no method {args[1]}.");
+                        if (receiver == null) break;
+                        if (Engine.SendEvent(receiver, args[1])) Engine.Frame();
+                        else Engine.Out.WriteLine($"'{args[0]}' has no method {args[1]}.");
                         break;
                     case "show": Engine.Out.Write(Show()); break;
                     default: Engine.Out.WriteLine($"Unknown command '{words[0]}'."); break;

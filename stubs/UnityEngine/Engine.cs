@@ -63,7 +63,7 @@ namespace UnityEngine
         public static void Frame()
         {
             time += step;
-            foreach (MonoBehaviour m in Live().Where(m => m.awoken && !m.started).ToArray()) { m.started = true; Send(m, "Start"); }
+            StartPending();
             foreach (MonoBehaviour m in Live().ToArray()) Send(m, "FixedUpdate");
             foreach (Rigidbody body in Active<Rigidbody>()) body.Move(step);
             foreach (MonoBehaviour m in Live().ToArray()) Send(m, "Update");
@@ -82,6 +82,11 @@ namespace UnityEngine
                 pendingScene = null;
                 Load(name);
             }
+        }
+
+        static void StartPending()
+        {
+            foreach (MonoBehaviour m in Live().Where(m => m.awoken && !m.started).ToArray()) { m.started = true; Send(m, "Start"); }
         }
 
         public static void RunFor(float seconds)
@@ -119,6 +124,7 @@ namespace UnityEngine
         {
             Collider collider = other.GetComponent<Collider>();
             if (collider == null) { Out.WriteLine($"{other.name} has no collider."); return; }
+            StartPending();
             foreach (MonoBehaviour m in target.components.OfType<MonoBehaviour>().ToArray())
             {
                 Send(m, "OnTriggerEnter", collider);
