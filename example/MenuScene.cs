@@ -62,6 +62,7 @@ public static partial class Scenes
         GameObject aroundList = UI("Around me list", scrollView, false, typeof(RectTransform));
         GameObject globalList = UI("Global top list", scrollView, false, typeof(RectTransform));
         GameObject refresh = UI("Refresh", board);
+        GameObject globalTopButton = MakeButton("Global top", board, menu.onlineLeaderboard_globalTop, false);
         menu.ol = new[] {
             board, namePanel, personal,
             Label("NameInput", namePanel, "").gameObject,
@@ -70,7 +71,7 @@ public static partial class Scenes
             Label("Status", refresh, "").gameObject,
             Label("Personal header", board, "Select a level to see the players around you", false).gameObject,
             aroundList, globalList,
-            UI("Around me footer", board, false),
+            globalTopButton,
         };
         MakeButton("Submit", namePanel, menu.onlineLeaderboard_userName_submit);
         menu.personalPositionRows = new GameObject[7];
@@ -86,7 +87,7 @@ public static partial class Scenes
         menu.aroundMe = new[] {
             Label("Around me title", aroundList, "").gameObject,
             Row("AroundMeRow", aroundList),
-            MakeButton("Global top", board, menu.onlineLeaderboard_globalTop, false),
+            globalTopButton,
         };
         menu.globalTop = new[] { Label("Global top title", globalList, "").gameObject, Row("GlobalTopRow", globalList) };
         MakeButton("Return", board, menu.ReturnToMainMenu);

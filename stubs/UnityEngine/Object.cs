@@ -113,7 +113,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
         internal virtual Component Clone()
         {
