@@ -23,6 +23,16 @@ public class LevelTests
         Assert.Equal(SaveData.rank[level], Play.Find("Trophy").GetComponent<Image>().sprite.name);
     }
 
+    /// <summary>From the first line shown, taps through every line; one more tap opens the stats.</summary>
+    static void TapThroughToTheStats(int level, string first, int lines, string last)
+    {
+        Assert.Equal(first, Line);
+        for (int tap = 1; tap < lines; tap++) Play.Run("press");
+        Assert.Equal(last, Line);
+        Play.Run("press");
+        AssertStatsShown(level);
+    }
+
     [Fact]
     public void PlayingLevelOneMovesThePlayerWithCameraStormAndRain()
     {
@@ -72,11 +82,7 @@ public class LevelTests
         Assert.Null(Play.Find("Dialogue box"));
 
         Play.Run("touch Ant TimelineFinish");
-        Assert.Equal("Ember: Oh... hello.", Line);
-        for (int tap = 1; tap < 23; tap++) Play.Run("press");
-        Assert.Equal("Anthony: Bye Ember.", Line);
-        Play.Run("press");
-        AssertStatsShown(1);
+        TapThroughToTheStats(1, "Ember: Oh... hello.", 23, "Anthony: Bye Ember.");
         Play.ClearSaveData();
         Assert.True(SaveLoadManager.Load());
         Assert.Equal(2, SaveData.currentLevel);
@@ -130,11 +136,7 @@ public class LevelTests
         Play.Run("touch Level3End");
         Assert.Null(Play.Find("Dialogue box"));
         Play.Run("touch Level3End TimelineFinish");
-        Assert.Equal("Mrs Webster: So it's true.", Line);
-        for (int tap = 1; tap < 20; tap++) Play.Run("press");
-        Assert.Equal("Ember: Bye Mrs Webster.", Line);
-        Play.Run("press");
-        AssertStatsShown(3);
+        TapThroughToTheStats(3, "Mrs Webster: So it's true.", 20, "Ember: Bye Mrs Webster.");
     }
 
     [Theory]

@@ -106,9 +106,12 @@ public class OnlineTests : IDisposable
         Assert.Equal(2, Engine.Out.ToString().Split("[ad]").Length - 1);
     }
 
-    static List<(string line, bool marked)> Rows(string list) =>
-        Enumerable.Range(2, Play.Find(list).transform.childCount - 2).Select(i => Play.Find(list).transform.GetChild(i))
+    static List<(string line, bool marked)> Rows(string list)
+    {
+        Transform rows = Play.Find(list).transform;
+        return Enumerable.Range(2, rows.childCount - 2).Select(rows.GetChild)
             .Select(row => (row.Find("UserName").GetComponent<Text>().text + " " + row.Find("Position").GetComponent<Text>().text,
                             row.GetComponent<Button>().colors.disabledColor.ToString() == "(83,255,156,50)"))
             .ToList();
+    }
 }

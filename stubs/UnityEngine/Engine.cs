@@ -56,7 +56,7 @@ namespace UnityEngine
             sceneName = name;
             building = true;
             try { build(); } finally { building = false; }
-            foreach (GameObject o in objects.ToArray()) Activated(o);
+            foreach (GameObject o in objects.Where(o => o.transform.parent == null).ToArray()) Activated(o);
             ProcessDestroys();
         }
 
@@ -64,9 +64,9 @@ namespace UnityEngine
         {
             time += step;
             StartPending();
-            foreach (MonoBehaviour m in Live().ToArray()) Send(m, "FixedUpdate");
+            foreach (MonoBehaviour m in Active<MonoBehaviour>().ToArray()) Send(m, "FixedUpdate");
             foreach (Rigidbody body in Active<Rigidbody>()) body.Move(step);
-            foreach (MonoBehaviour m in Live().ToArray()) Send(m, "Update");
+            foreach (MonoBehaviour m in Active<MonoBehaviour>().ToArray()) Send(m, "Update");
             foreach (PlayableDirector d in Active<PlayableDirector>()) if (d.playing) d.time += step;
             foreach (Invocation inv in invokes.Where(i => i.at <= time + 1e-4f).ToArray())
             {
@@ -74,7 +74,7 @@ namespace UnityEngine
                 if (Alive(inv.owner)) Call(inv.owner, inv.method);
             }
             foreach (Coroutine co in coroutines.Where(c => c.resumeAt <= time + 1e-4f).ToArray()) Step(co);
-            foreach (MonoBehaviour m in Live().ToArray()) Send(m, "LateUpdate");
+            foreach (MonoBehaviour m in Active<MonoBehaviour>().ToArray()) Send(m, "LateUpdate");
             ProcessDestroys();
             if (pendingScene != null)
             {
@@ -86,7 +86,7 @@ namespace UnityEngine
 
         static void StartPending()
         {
-            foreach (MonoBehaviour m in Live().Where(m => m.awoken && !m.started).ToArray()) { m.started = true; Send(m, "Start"); }
+            foreach (MonoBehaviour m in Active<MonoBehaviour>().Where(m => m.awoken && !m.started).ToArray()) { m.started = true; Send(m, "Start"); }
         }
 
         public static void RunFor(float seconds)
@@ -150,7 +150,6 @@ namespace UnityEngine
         internal static IEnumerable<T> Active<T>() where T : Component =>
             objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 
-        static IEnumerable<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(m => !m.destroyed);
 
         static bool Alive(MonoBehaviour m) => !m.destroyed && !m.gameObject.destroyed && m.gameObject.activeInHierarchy;
 

@@ -90,8 +90,7 @@ namespace UnityEngine
         // hierarchy are not remapped beyond each component's own object.
         internal GameObject Copy(Transform parent)
         {
-            var copy = new GameObject(parent == null ? name + "(Clone)" : name) { tag = tag, active = active };
-            if (transform is RectTransform) { copy.transform = new RectTransform { gameObject = copy }; }
+            var copy = new GameObject(parent == null ? name + "(Clone)" : name, transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = tag, active = active };
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localScale = transform.localScale;
             copy.transform.rotation = transform.rotation;
