@@ -25,6 +25,7 @@ public class GameController : MonoBehaviour
     public float[] levelRanktimes = new float[2]; // To be populated in Unity with the specific level Rnak times
 
     private bool newRecord = false;
+    private float levelTime; // The finished run's time, which the stats screen shows
 
     public GameObject loadingScreen;
     public GameObject gui;
@@ -63,17 +64,18 @@ public class GameController : MonoBehaviour
             SaveData.currentLevel = level + 1;
         }
 
+        levelTime = time;
         // A stored 0 is treated as no time yet, so the first finish always counts as a record.
-        if(time < SaveData.time[level] || SaveData.time[level] == 0){
+        if(levelTime < SaveData.time[level] || SaveData.time[level] == 0){
             newRecord = true;
         }
 
-        // This is written even when it is not a record, so a slower run replaces the stored time
-        // in memory.
-        SaveData.time[level] = time;
-
         CalculateRank();
-        SaveData.rank[level] = setRank;
+        // Only a record replaces the stored time and rank.
+        if(newRecord){
+            SaveData.time[level] = levelTime;
+            SaveData.rank[level] = setRank;
+        }
         gui.transform.GetChild(0).gameObject.SetActive(false); // this is the gui element
 
     }
@@ -83,8 +85,8 @@ public class GameController : MonoBehaviour
         if(!playerStats.activeSelf)
             playerStats.SetActive(true);
 
-        // Reads from SaveData, which EndLevel has already filled, so EndLevel must run first.
-        playerTime.text = formatTime(SaveData.time[level]);
+        // Shows the run's time, which EndLevel has already kept, so EndLevel must run first.
+        playerTime.text = formatTime(levelTime);
         playerRank.text = setRank;
         playerRankImage.sprite = setRankImage;
         if(newRecord){
@@ -96,10 +98,10 @@ public class GameController : MonoBehaviour
 
     void CalculateRank(){
         // Comparisons are strict: a time equal to a cutoff falls to the next rank down.
-        if(SaveData.time[level] < levelRanktimes[0]) {
+        if(levelTime < levelRanktimes[0]) {
             setRank = "Gold";
             setRankImage = rankGold;
-        } else if(SaveData.time[level] < levelRanktimes[1]) {
+        } else if(levelTime < levelRanktimes[1]) {
             setRank = "Silver";
             setRankImage = rankSilver;
         } else {

@@ -111,6 +111,18 @@ public class LevelTests
     }
 
     [Fact]
+    public void ASlowerReplayShowsItsOwnTimeAndRankButKeepsTheRecord()
+    {
+        Play.FreshSave(3, () => { SaveData.time[1] = 20f; SaveData.rank[1] = "Gold"; });
+        Play.Start();
+        Play.Run("click Replay", "click Level1", "wait 60", "touch Ant", "touch Ant TimelineFinish", "hold 1.5");
+        Assert.StartsWith("01:00:", Play.TextOf("Time"));
+        Assert.Equal("Silver", Play.TextOf("Rank"));
+        Assert.Equal(20f, SaveData.time[1]);
+        Assert.Equal("Gold", SaveData.rank[1]);
+    }
+
+    [Fact]
     public void LevelTwoEndHoldsTapsDuringItsSecondCutscene()
     {
         StartLevel(2);
