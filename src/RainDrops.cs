@@ -46,8 +46,8 @@ public class RainDrops : MonoBehaviour {
 
         while (spawning)
         {
-            // The integer overload of Random.Range excludes its upper bound.
-            randRaindrop = Random.Range(0,1);
+            // The integer overload of Random.Range excludes its upper bound, so any drop can be picked.
+            randRaindrop = Random.Range(0,raindrops.Length);
 
             // The final level spreads drops wider. The inner range picks a point near the player,
             // and the outer range picks between that point and the player's x. For example, with x

@@ -71,6 +71,17 @@ public class LevelTests
     }
 
     [Fact]
+    public void RainPicksAmongAllItsDrops()
+    {
+        StartLevel(1);
+        RainDrops rain = Play.Find("RainDrops").GetComponent<RainDrops>();
+        rain.raindrops = new[] { rain.raindrops[0], new GameObject("Big raindrop", typeof(Rigidbody), typeof(Collider)) };
+        Play.Run("wait 30");
+        Assert.NotNull(Play.Find("Raindrop(Clone)"));
+        Assert.NotNull(Play.Find("Big raindrop(Clone)"));
+    }
+
+    [Fact]
     public void LevelOneEndRecordsThenStepsThroughItsConversationToTheStats()
     {
         StartLevel(1);
