@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Playables;
@@ -204,7 +205,7 @@ public class MainMenu : MonoBehaviour {
 		int seconds = intTime % 60;
 		string timeText = System.String.Format("{0:00}:{1:00}", minutes, seconds);
 
-		string _timeCheck = _time.ToString ();
+		string _timeCheck = _time.ToString (CultureInfo.InvariantCulture);
 		string[] subStrings = _timeCheck.Split ('.');
 		string MS = "00";
 
@@ -294,8 +295,8 @@ public class MainMenu : MonoBehaviour {
 			}
 			
 			//set version locally + hide new sign if latest version
-			if(SaveData.informationHub_version != float.Parse(dict["version"])){
-				SaveData.informationHub_version = float.Parse(dict["version"]);
+			if(SaveData.informationHub_version != float.Parse(dict["version"], CultureInfo.InvariantCulture)){
+				SaveData.informationHub_version = float.Parse(dict["version"], CultureInfo.InvariantCulture);
 				SaveLoadManager.Save();
 				mainMenuButtons.transform.Find("Information hub").transform.Find("New").gameObject.SetActive(false);
 			}
@@ -331,7 +332,7 @@ public class MainMenu : MonoBehaviour {
 			Debug.Log (www.error);
 		}else{
 
-			if(float.Parse(www.downloadHandler.text) != SaveData.informationHub_version){
+			if(float.Parse(www.downloadHandler.text, CultureInfo.InvariantCulture) != SaveData.informationHub_version){
 				mainMenuButtons.transform.Find("Information hub").transform.Find("New").gameObject.SetActive(true);
 			}
 			
@@ -415,7 +416,7 @@ public class MainMenu : MonoBehaviour {
 							personalPositionRows[lvl - 1].transform.Find("Time").GetComponent<Text>().text = "00.00:00";
 							personalPositionRows[lvl - 1].transform.Find("Position").GetComponent<Text>().text = "Unranked";
 						}else{
-							personalPositionRows[lvl - 1].transform.Find("Time").GetComponent<Text>().text = formatTime(float.Parse(dict["level" + lvl]));
+							personalPositionRows[lvl - 1].transform.Find("Time").GetComponent<Text>().text = formatTime(float.Parse(dict["level" + lvl], CultureInfo.InvariantCulture));
 							personalPositionRows[lvl - 1].transform.Find("Position").GetComponent<Text>().text = formatPosition(dict["level" + lvl + "Pos"]);
 						}
 					}
@@ -451,7 +452,7 @@ public class MainMenu : MonoBehaviour {
 							newRow.transform.Find("Position").GetComponent<Text>().text = "Unranked";
 
 						}else{
-							newRow.transform.Find("Time").GetComponent<Text>().text = formatTime(float.Parse(dict["row" + rows + "LevelTime"]));
+							newRow.transform.Find("Time").GetComponent<Text>().text = formatTime(float.Parse(dict["row" + rows + "LevelTime"], CultureInfo.InvariantCulture));
 							newRow.transform.Find("Position").GetComponent<Text>().text = formatPosition(dict["row" + rows + "Position"]);
 						}
 						
@@ -496,7 +497,7 @@ public class MainMenu : MonoBehaviour {
 							newRow.transform.Find("Position").GetComponent<Text>().text = "Unranked";
 
 						}else{
-							newRow.transform.Find("Time").GetComponent<Text>().text = formatTime(float.Parse(dict["row" + rows + "LevelTime"]));
+							newRow.transform.Find("Time").GetComponent<Text>().text = formatTime(float.Parse(dict["row" + rows + "LevelTime"], CultureInfo.InvariantCulture));
 							newRow.transform.Find("Position").GetComponent<Text>().text = formatPosition(dict["row" + rows + "Position"]);
 						}
 
@@ -654,7 +655,7 @@ public class MainMenu : MonoBehaviour {
 			if(SaveData.time[i] == 0){
 				form.Add ("level" + i, "Zero");
 			}else{
-				form.Add ("level" + i, SaveData.time[i].ToString());
+				form.Add ("level" + i, SaveData.time[i].ToString(CultureInfo.InvariantCulture));
 			}
 			
 		}

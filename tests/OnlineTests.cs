@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using Microsoft.AspNetCore.Builder;
@@ -104,6 +105,27 @@ public class OnlineTests : IDisposable
         Play.Run("click LevelRow1", "wait 0.1");
         Assert.Equal(new[] { "bot19 19th", "bot20 20th", "alice 21st" }, Rows("Around me list").Select(r => r.line));
         Assert.Equal(2, Engine.Out.ToString().Split("[ad]").Length - 1);
+    }
+
+    [Fact]
+    public void TimesTravelWithADecimalPointOnADeviceThatWritesDecimalCommas()
+    {
+        Post("userNameNew", "erik");
+        Post("userNameSave", "erik", "level1", "12.5");
+        Post("userNameNew", "dora");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Play.FreshSave(2, () => { SaveData.userName = "dora"; SaveData.time[1] = 9.52f; });
+            Play.Start(proxy: proxy);
+            Play.Run("click Online leaderboard", "wait 0.1");
+            Assert.Equal("00:09:52", Play.Find("LevelRow1").transform.Find("Time").GetComponent<Text>().text);
+            Play.Run("click LevelRow1", "wait 0.1");
+            Assert.Equal(new[] { "dora 1st", "erik 2nd" }, Rows("Around me list").Select(r => r.line));
+            Assert.Equal("00:12:50", Play.Find("Around me list").transform.GetChild(3).Find("Time").GetComponent<Text>().text);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     static List<(string line, bool marked)> Rows(string list)
