@@ -36,7 +36,8 @@ public class Level5End : MonoBehaviour
     }
 
     void OnTriggerEnter(Collider other){
-        if(other.gameObject.CompareTag("Player")){
+        // Re-entering the trigger while the level is about to end does not end it again.
+        if(other.gameObject.CompareTag("Player") && !IsInvoking("FinishLevel")){
             // The raindrop is turned off at once so it cannot hit the player during the 3 s before
             // the level ends.
             rainDrop.SetActive(false);

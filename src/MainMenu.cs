@@ -338,6 +338,7 @@ public class MainMenu : MonoBehaviour {
 			
 		}
 
+		www.Dispose();
 	}
 
 	//gather the message data
@@ -354,6 +355,7 @@ public class MainMenu : MonoBehaviour {
 		} else{
 			informationHub(www.downloadHandler.text);
 		}
+		www.Dispose();
 	}
 	
 	//--Online Leaderboard
@@ -643,6 +645,7 @@ public class MainMenu : MonoBehaviour {
 			}
 			
 		}
+		www.Dispose();
 	}
 
 	//Upload + Download online leaderboard data
@@ -670,6 +673,7 @@ public class MainMenu : MonoBehaviour {
 			//send back true/false and data group
 			onlineLeaderboard(www.downloadHandler.text, "personalPosition");	
 		}
+		www.Dispose();
 	}
 
 	//Download around me data
@@ -690,6 +694,7 @@ public class MainMenu : MonoBehaviour {
 			onlineLeaderboard(www.downloadHandler.text, "aroundMe");	
 		}
 
+		www.Dispose();
 	}
 
 	//Download global top data
@@ -710,5 +715,6 @@ public class MainMenu : MonoBehaviour {
 			onlineLeaderboard(www.downloadHandler.text, "globalTop");	
 		}
 
+		www.Dispose();
 	}
 }

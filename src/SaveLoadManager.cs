@@ -32,8 +32,15 @@ public class SaveLoadManager
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/save.dat", FileMode.Open);
-            SerializableSaveData sd = (SerializableSaveData)bf.Deserialize(file);
-            file.Close();
+            SerializableSaveData sd;
+            try
+            {
+                sd = (SerializableSaveData)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close(); // Also when the file cannot be read, so later saves can open it
+            }
 
             sd.RestoreSaveData();
 

@@ -45,6 +45,8 @@ namespace UnityEngine.Networking
             }
             return new AsyncOperation();
         }
+
+        public void Dispose() => request.Dispose();
     }
 }
 
