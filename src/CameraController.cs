@@ -6,10 +6,8 @@ public class CameraController : MonoBehaviour
     private Vector3 offset; // move camera away and slightly
     
     void Awake(){
-        // Subtracting a zero vector changes nothing; the offset is just the camera position minus
-        // the player position when the scene loads.
-        Vector3 vect3 = new Vector3(0f, 0f, 0f);
-        offset = transform.position - (player.transform.position - vect3);
+        // The offset is the camera position minus the player position when the scene loads.
+        offset = transform.position - player.transform.position;
     }
 
     // Update is late, will do calcs first then update

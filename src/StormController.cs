@@ -12,9 +12,8 @@ public class StormController : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // Calculate the initial offset.
-        Vector3 modded = new Vector3(0,0,0);
         // The offset is captured once. Moving the storm in the scene changes how far it trails.
-        offset = transform.position - (player.transform.position - modded);
+        offset = transform.position - player.transform.position;
     }
 	
 	// LateUpdate is called once per frame, after Update
