@@ -53,7 +53,7 @@ public class Level5End : MonoBehaviour
         // Only Y movement is left free, so the player can still fall but cannot drift sideways or
         // turn while the snail scene plays.
         player.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation; // locking for player control while we do the onboarding of next level
-        player.transform.localScale = new Vector3(1f, 1f, 1f);
+        player.transform.localScale = Vector3.one;
         gameController.EndLevel();
         float pp = player.transform.position.x; //player pos in x
         // 116.69 is the player x the bank was placed for; the bank is moved by the difference. For

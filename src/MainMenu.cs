@@ -257,7 +257,7 @@ public class MainMenu : MonoBehaviour {
 			StartCoroutine(requestWebData());
 			mainMenuButtons.SetActive(false);
 			informationHub_Menu.SetActive(true);
-			informationHub_content[0].GetComponent<RectTransform>().transform.localPosition = new Vector3(0,0,0);
+			informationHub_content[0].GetComponent<RectTransform>().transform.localPosition = Vector3.zero;
 		}else{
 		   	Dictionary<string, string> dict = new Dictionary<string, string>();
 		
