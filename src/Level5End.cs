@@ -55,11 +55,11 @@ public class Level5End : MonoBehaviour
         player.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation; // locking for player control while we do the onboarding of next level
         player.transform.localScale = Vector3.one;
         gameController.EndLevel();
-        float pp = player.transform.position.x; //player pos in x
+        float playerX = player.transform.position.x;
         // 116.69 is the player x the bank was placed for; the bank is moved by the difference. For
         // example, a player at x 120 moves it +3.31.
-        float pbp = pp - 116.69f; //player body pos in x  tl x position - snail finish point
-        rBank.transform.position = new Vector3(rBank.transform.position.x + pbp, rBank.transform.position.y, rBank.transform.position.z);
+        float bankShift = playerX - 116.69f;
+        rBank.transform.position = new Vector3(rBank.transform.position.x + bankShift, rBank.transform.position.y, rBank.transform.position.z);
         rBank.SetActive(true);
         // Timing: the bank appears, the snail starts 1.5 s later, and the dialogue starts 10 s
         // after that.
